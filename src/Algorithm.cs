@@ -49,6 +49,12 @@ namespace Editor
 
 		private Random rand;
 
+		private int getIntensity(int x, int y)
+		{
+			Color color = bitmap.GetPixel(x, y);
+			return (color.R * 299 + color.G * 587 + color.B * 114) / 1000;
+		}
+
 		private void setHistogram()
 		{
 			histogram = new int[K];

@@ -17,7 +17,7 @@ namespace std
             *(int*)((byte*)_This + 24) = 15;
             *(int*)((byte*)_This + 20) = 0;
             *(sbyte*)((byte*)_This + 4) = 0;
-            Module1.AssignCStringRange(_This, _Right, 0u, uint.MaxValue);
+            Module1.AssignCStringRange(_This, _Right);
         }
 
         [SpecialName]
@@ -25,7 +25,7 @@ namespace std
         {
             if (16u <= (uint)(*(int*)((byte*)_This + 24)))
             {
-                Module1.delete(*(int*)((byte*)_This + 4));
+                Module1.delete((void*)(*(int*)((byte*)_This + 4)));
             }
             *(int*)((byte*)_This + 24) = 15;
             *(int*)((byte*)_This + 20) = 0;
