@@ -7,9 +7,7 @@ using Xunit;
 // The rendering is random, so the checks compare counts rather than expect exact pixels.
 public class AlgorithmTests
 {
-	internal delegate int Shade(int x, int y);
-
-	internal static Bitmap Picture(int width, int height, Shade shade)
+	internal static Bitmap Picture(int width, int height, Func<int, int, int> shade)
 	{
 		Bitmap picture = new Bitmap(width, height);
 		for (int x = 0; x < width; x++)
