@@ -355,7 +355,7 @@ namespace Editor
 					double num2 = (double)primitive[i, 0] * Math.Cos(Math.PI * 3.0 / 4.0);
 					int dy = (int)Math.Round(num2 - (double)primitive[i, 1] * Math.Sin(Math.PI * 3.0 / 4.0));
 					double num3 = (double)primitive[i, 0] * Math.Sin(Math.PI * 3.0 / 4.0);
-					int dx = (int)Math.Round(num3 - (double)primitive[i, 1] * Math.Cos(Math.PI * 3.0 / 4.0));
+					int dx = (int)Math.Round(num3 + (double)primitive[i, 1] * Math.Cos(Math.PI * 3.0 / 4.0));
 					int num4 = x + dy;
 					if (num4 > 0)
 					{
@@ -376,7 +376,7 @@ namespace Editor
 					double num2 = (double)primitive[i, 0] * Math.Cos(num6);
 					int dy = (int)Math.Round(num2 - (double)primitive[i, 1] * Math.Sin(num6));
 					double num3 = (double)primitive[i, 0] * Math.Sin(num6);
-					int dx = (int)Math.Round(num3 - (double)primitive[i, 1] * Math.Cos(num6));
+					int dx = (int)Math.Round(num3 + (double)primitive[i, 1] * Math.Cos(num6));
 					if (x + dy > 0 && y + dx > 0 && x + dy < bitmap.Width && y + dx < bitmap.Height)
 					{
 						setPoint(x + dy, y + dx);
@@ -485,7 +485,7 @@ namespace Editor
 			{
 				for (int j = 0; j < this.bitmap.Width; j++)
 				{
-					int num = searchRedistribution((double)i / (double)(this.bitmap.Height - 1));
+					int num = searchRedistribution((double)i / (double)(this.bitmap.Height - 1) * My[this.bitmap.Height - 1]);
 					double num2 = rand.NextDouble() * marginal_max;
 					if (marginal[num] > num2)
 					{
@@ -509,7 +509,7 @@ namespace Editor
 					{
 						for (int j = 0; j < this.bitmap.Width; j++)
 						{
-							int num = searchRedistribution((double)i / (double)(this.bitmap.Height - 1));
+							int num = searchRedistribution((double)i / (double)(this.bitmap.Height - 1) * My[this.bitmap.Height - 1]);
 							double num2 = rand.NextDouble() * marginal_max;
 							if (marginal[num] > num2)
 							{

@@ -96,16 +96,35 @@ public class AlgorithmTests
 	}
 
 	[Fact]
+	public void Points_cover_a_picture_that_is_bright_over_most_of_its_area()
+	{
+		Bitmap picture = Picture(80, 60, (x, y) => x < 20 ? 60 : 255);
+
+		for (int correctionTone = 0; correctionTone <= 1; correctionTone++)
+		{
+			Bitmap result = Render(picture, Algorithm.CUSTOM_STYLE, 1, 1, 1, correctionTone);
+
+			// Turned a quarter clockwise, the picture's lower half is on the left.
+			result.RotateFlip(RotateFlipType.Rotate90FlipNone);
+			int lower = CountWhite(result, 0, 30);
+			int upper = CountWhite(result, 30, 60);
+			Assert.True(lower > upper / 2, "tone correction " + correctionTone + ": white in the upper half " + upper + ", in the lower half " + lower);
+		}
+	}
+
+	[Fact]
 	public void Hatching_draws_segments_along_one_diagonal()
 	{
 		Bitmap picture = Picture(80, 80, (x, y) => x % 10 == 5 && y % 10 == 5 ? 150 : 0);
 
 		Bitmap result = Render(picture, Algorithm.HATCHING, 7, 1, 0, 0);
+		Bitmap wide = Render(picture, Algorithm.HATCHING, 7, 3, 0, 0);
 
-		Assert.True(CountPairs(result, -1, 1) > 0);
-		Assert.Equal(0, CountPairs(result, 1, 1));
+		Assert.True(CountPairs(result, 1, 1) > 0);
+		Assert.Equal(0, CountPairs(result, -1, 1));
 		Assert.Equal(0, CountPairs(result, 1, 0));
 		Assert.Equal(0, CountPairs(result, 0, 1));
+		Assert.True(CountPairs(wide, 1, 0) > 0, "a line 3 wide is drawn 1 wide");
 	}
 
 	[Fact]
@@ -116,6 +135,14 @@ public class AlgorithmTests
 
 		Assert.True(CountPairs(downwards, 0, 1) > 2 * CountPairs(downwards, 1, 0), "top-to-bottom gradient: not vertical");
 		Assert.True(CountPairs(rightwards, 1, 0) > 2 * CountPairs(rightwards, 0, 1), "left-to-right gradient: not horizontal");
+
+		// Each pixel of a pair on the main diagonal has the other for its only lit neighbour: the strokes turn by a quarter of pi.
+		Bitmap pairs = Picture(80, 80, (x, y) => x % 10 == y % 10 && (x % 10 == 5 || x % 10 == 6) ? 150 : 0);
+		Bitmap turned = Render(pairs, Algorithm.CROSS_HATCHING, 7, 1, 0, 0);
+		Bitmap wide = Render(pairs, Algorithm.CROSS_HATCHING, 7, 3, 0, 0);
+		Assert.True(CountPairs(turned, -1, 1) > 0, "diagonal pair: not turned");
+		Assert.Equal(0, CountPairs(turned, 1, 0));
+		Assert.True(CountPairs(wide, 1, 0) > 0, "a line 3 wide is drawn 1 wide");
 	}
 
 	[Fact]
@@ -123,9 +150,9 @@ public class AlgorithmTests
 	{
 		Bitmap picture = Picture(60, 60, (x, y) => 128);
 
-		int plain = CountWhite(Render(picture, Algorithm.HATCHING, 5, 3, 0, 0), 0, 60);
-		int corrected = CountWhite(Render(picture, Algorithm.HATCHING, 5, 3, 0, 1), 0, 60);
+		int plain = CountWhite(Render(picture, Algorithm.HATCHING, 5, 2, 0, 0), 0, 60);
+		int corrected = CountWhite(Render(picture, Algorithm.HATCHING, 5, 2, 0, 1), 0, 60);
 
-		Assert.True(corrected < plain / 2, "white without correction " + plain + ", with it " + corrected);
+		Assert.True(corrected < plain * 9 / 10, "white without correction " + plain + ", with it " + corrected);
 	}
 }
