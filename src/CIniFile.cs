@@ -49,7 +49,7 @@ internal static partial class Module1
 		BasicString.InitializeBuffer(&_This->Value, &_Right->Value);
 	}
 
-	internal static unsafe CIniFile.Record* cyk(CIniFile.Record* _This, CIniFile.Record* _Right)
+	internal static unsafe CIniFile.Record* AssignRecord(CIniFile.Record* _This, CIniFile.Record* _Right)
 	{
 		AssignString(&_This->Comments, &_Right->Comments);
 		_This->Commented = _Right->Commented;

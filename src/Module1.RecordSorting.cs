@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 internal static partial class Module1
 {
-    internal static unsafe void InsertionSortSections(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.AscendingSectionSort _Pred)
+    internal static unsafe void SortHeapSections(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.AscendingSectionSort _Pred)
     {
         int num;
         int num2 = (int)((byte*)_Last - (byte*)_First);
@@ -11,7 +11,7 @@ internal static partial class Module1
             num = num2;
             do
             {
-                dbg(_First, _Last, _Pred);
+                PopHeapSections(_First, _Last, _Pred);
                 _Last = (CIniFile.Record*)((byte*)_Last - 116);
                 num -= 116;
             }
@@ -31,19 +31,19 @@ internal static partial class Module1
             num3 = (uint)(num4 + 1) / 8u;
             num2 = (int)num3 * 232;
             num = (int)num3 * 116;
-            dbh(_First, (CIniFile.Record*)((byte*)_First + num), (CIniFile.Record*)(num2 + (byte*)_First), _Pred);
-            dbh((CIniFile.Record*)((byte*)_Mid - num), _Mid, (CIniFile.Record*)(num + (byte*)_Mid), _Pred);
+            MedianOfThreeDescending(_First, (CIniFile.Record*)((byte*)_First + num), (CIniFile.Record*)(num2 + (byte*)_First), _Pred);
+            MedianOfThreeDescending((CIniFile.Record*)((byte*)_Mid - num), _Mid, (CIniFile.Record*)(num + (byte*)_Mid), _Pred);
             ptr = (CIniFile.Record*)((byte*)_Last - num);
-            dbh((CIniFile.Record*)((byte*)_Last - num2), ptr, _Last, _Pred);
-            dbh((CIniFile.Record*)((byte*)_First + num), _Mid, ptr, _Pred);
+            MedianOfThreeDescending((CIniFile.Record*)((byte*)_Last - num2), ptr, _Last, _Pred);
+            MedianOfThreeDescending((CIniFile.Record*)((byte*)_First + num), _Mid, ptr, _Pred);
         }
         else
         {
-            dbh(_First, _Mid, _Last, _Pred);
+            MedianOfThreeDescending(_First, _Mid, _Last, _Pred);
         }
     }
 
-    internal static unsafe void InsertionSortDescending(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.DescendingRecordSort _Pred)
+    internal static unsafe void SortHeapDescending(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.DescendingRecordSort _Pred)
     {
         int num;
         int num2 = (int)((byte*)_Last - (byte*)_First);
@@ -52,7 +52,7 @@ internal static partial class Module1
             num = num2;
             do
             {
-                dbj(_First, _Last, _Pred);
+                PopHeapDescending(_First, _Last, _Pred);
                 _Last = (CIniFile.Record*)((byte*)_Last - 116);
                 num -= 116;
             }
@@ -72,19 +72,19 @@ internal static partial class Module1
             num3 = (uint)(num4 + 1) / 8u;
             num2 = (int)num3 * 232;
             num = (int)num3 * 116;
-            dbk(_First, (CIniFile.Record*)((byte*)_First + num), (CIniFile.Record*)(num2 + (byte*)_First), _Pred);
-            dbk((CIniFile.Record*)((byte*)_Mid - num), _Mid, (CIniFile.Record*)(num + (byte*)_Mid), _Pred);
+            MedianOfThreeAscending(_First, (CIniFile.Record*)((byte*)_First + num), (CIniFile.Record*)(num2 + (byte*)_First), _Pred);
+            MedianOfThreeAscending((CIniFile.Record*)((byte*)_Mid - num), _Mid, (CIniFile.Record*)(num + (byte*)_Mid), _Pred);
             ptr = (CIniFile.Record*)((byte*)_Last - num);
-            dbk((CIniFile.Record*)((byte*)_Last - num2), ptr, _Last, _Pred);
-            dbk((CIniFile.Record*)((byte*)_First + num), _Mid, ptr, _Pred);
+            MedianOfThreeAscending((CIniFile.Record*)((byte*)_Last - num2), ptr, _Last, _Pred);
+            MedianOfThreeAscending((CIniFile.Record*)((byte*)_First + num), _Mid, ptr, _Pred);
         }
         else
         {
-            dbk(_First, _Mid, _Last, _Pred);
+            MedianOfThreeAscending(_First, _Mid, _Last, _Pred);
         }
     }
 
-    internal static unsafe void InsertionSortAscending(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.AscendingRecordSort _Pred)
+    internal static unsafe void SortHeapAscending(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.AscendingRecordSort _Pred)
     {
         int num;
         int num2 = (int)((byte*)_Last - (byte*)_First);
@@ -93,7 +93,7 @@ internal static partial class Module1
             num = num2;
             do
             {
-                dbm(_First, _Last, _Pred);
+                PopHeapAscending(_First, _Last, _Pred);
                 _Last = (CIniFile.Record*)((byte*)_Last - 116);
                 num -= 116;
             }
@@ -111,7 +111,7 @@ internal static partial class Module1
         return *(std.BasicString**)((byte*)_It + 4);
     }
 
-    internal static unsafe CIniFile.Record* MoveBackwardRecords(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.Record* _Dest, std.forward_iterator_tag _Cat1, std._Nonscalar_ptr_iterator_tag _Cat2, std._Range_checked_iterator_tag _Cat3)
+    internal static unsafe CIniFile.Record* CopyBackwardRecords(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.Record* _Dest, std.forward_iterator_tag _Cat1, std._Nonscalar_ptr_iterator_tag _Cat2, std._Range_checked_iterator_tag _Cat3)
     {
         if (_First != _Last)
         {
@@ -119,7 +119,7 @@ internal static partial class Module1
             {
                 _Last = (CIniFile.Record*)((byte*)_Last - 116);
                 _Dest = (CIniFile.Record*)((byte*)_Dest - 116);
-                cyk(_Dest, _Last);
+                AssignRecord(_Dest, _Last);
             }
             while (_Last != _First);
         }
@@ -141,9 +141,9 @@ internal static partial class Module1
         return _Cat;
     }
 
-    internal static unsafe void SortRandomAccessRecords(CIniFile.Record* _First, CIniFile.Record* _Mid, CIniFile.Record* _Last, std.random_access_iterator_tag _Iter_cat)
+    internal static unsafe void RotateRandomAccessRecords(CIniFile.Record* _First, CIniFile.Record* _Mid, CIniFile.Record* _Last, std.random_access_iterator_tag _Iter_cat)
     {
-        dbr(_First, _Mid, _Last, 0, 0);
+        RotateRecords(_First, _Mid, _Last, 0, 0);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]

@@ -240,33 +240,33 @@ internal static partial class Module1
 	}
 
 	// The predicates are empty: their compares read nothing of them.
-	internal static unsafe void dbg(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.AscendingSectionSort _Pred)
+	internal static unsafe void PopHeapSections(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.AscendingSectionSort _Pred)
 	{
 		PopHeap(_First, _Last, (a, b) => IsSectionAscendingLess(null, a, b));
 	}
 
-	internal static unsafe void dbj(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.DescendingRecordSort _Pred)
+	internal static unsafe void PopHeapDescending(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.DescendingRecordSort _Pred)
 	{
 		PopHeap(_First, _Last, (a, b) => IsRecordDescendingLess(null, a, b));
 	}
 
-	internal static unsafe void dbm(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.AscendingRecordSort _Pred)
+	internal static unsafe void PopHeapAscending(CIniFile.Record* _First, CIniFile.Record* _Last, CIniFile.AscendingRecordSort _Pred)
 	{
 		PopHeap(_First, _Last, (a, b) => IsRecordAscendingLess(null, a, b));
 	}
 
-	internal static unsafe void dbh(CIniFile.Record* _First, CIniFile.Record* _Mid, CIniFile.Record* _Last, CIniFile.DescendingRecordSort _Pred)
+	internal static unsafe void MedianOfThreeDescending(CIniFile.Record* _First, CIniFile.Record* _Mid, CIniFile.Record* _Last, CIniFile.DescendingRecordSort _Pred)
 	{
 		MedianOfThree(_First, _Mid, _Last, (a, b) => IsRecordDescendingLess(null, a, b));
 	}
 
-	internal static unsafe void dbk(CIniFile.Record* _First, CIniFile.Record* _Mid, CIniFile.Record* _Last, CIniFile.AscendingRecordSort _Pred)
+	internal static unsafe void MedianOfThreeAscending(CIniFile.Record* _First, CIniFile.Record* _Mid, CIniFile.Record* _Last, CIniFile.AscendingRecordSort _Pred)
 	{
 		MedianOfThree(_First, _Mid, _Last, (a, b) => IsRecordAscendingLess(null, a, b));
 	}
 
 	// rotate: [_First, _Last) so that _Mid comes first; the two tags are unused.
-	internal static unsafe void dbr(CIniFile.Record* _First, CIniFile.Record* _Mid, CIniFile.Record* _Last, int _Diff, int _Ty)
+	internal static unsafe void RotateRecords(CIniFile.Record* _First, CIniFile.Record* _Mid, CIniFile.Record* _Last, int _Diff, int _Ty)
 	{
 		Reverse(_First, _Mid);
 		Reverse(_Mid, _Last);
