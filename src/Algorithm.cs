@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace Editor
@@ -69,7 +68,7 @@ namespace Editor
 			}
 		}
 
-		private void setN([MarshalAs(UnmanagedType.U1)] bool correction)
+		private void setN(bool correction)
 		{
 			int num = 0;
 			int num2;
@@ -153,7 +152,7 @@ namespace Editor
 			while (i < K);
 		}
 
-		private void setMy([MarshalAs(UnmanagedType.U1)] bool correction)
+		private void setMy(bool correction)
 		{
 			marginal = new double[bitmap.Height];
 			marginal_max = 0.0;
@@ -201,7 +200,7 @@ namespace Editor
 			while (j < bitmap.Height);
 		}
 
-		private void setCxy([MarshalAs(UnmanagedType.U1)] bool correction)
+		private void setCxy(bool correction)
 		{
 			Cxy = new double[bitmap.Width, bitmap.Height];
 			max_Cxy = new double[bitmap.Height];
@@ -307,7 +306,6 @@ namespace Editor
 			return result;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		private bool rejection_method(int x0, int y)
 		{
 			double num = rand.NextDouble() * max_Cxy[y];
@@ -327,7 +325,6 @@ namespace Editor
 			return false;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		private bool rejection_method(int y0)
 		{
 			double num = rand.NextDouble() * marginal_max;
@@ -346,8 +343,7 @@ namespace Editor
 
 		private void draw(int x, int y)
 		{
-			int num = options.style;
-			if (num == 2)
+			if (options.style == HATCHING)
 			{
 				int length = primitive.GetLength(0);
 				for (int i = 0; i < length; i++)
@@ -367,7 +363,7 @@ namespace Editor
 					}
 				}
 			}
-			else if (num == 3)
+			else if (options.style == CROSS_HATCHING)
 			{
 				double num6 = getOrientation(x, y);
 				int length = primitive.GetLength(0);
@@ -722,7 +718,7 @@ namespace Editor
 		public void setOption(Setting setting)
 		{
 			options = setting;
-			if ((uint)(options.style - 2) <= 1u)
+			if (options.style == HATCHING || options.style == CROSS_HATCHING)
 			{
 				prepareLine();
 			}
@@ -747,7 +743,7 @@ namespace Editor
 			return result;
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool _Disposing)
+		protected virtual void Dispose(bool _Disposing)
 		{
 		}
 

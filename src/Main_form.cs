@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace Editor
@@ -258,7 +257,7 @@ namespace Editor
 			ResumeLayout(false);
 		}
 
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool _Disposing)
+		protected override void Dispose(bool _Disposing)
 		{
 			if (_Disposing)
 			{

@@ -1,7 +1,5 @@
-using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace Editor
@@ -31,10 +29,9 @@ namespace Editor
 
 		private void DisposeComponents()
 		{
-			Container container = components;
-			if (container != null)
+			if (components != null)
 			{
-				((IDisposable)container).Dispose();
+				components.Dispose();
 			}
 		}
 
@@ -69,7 +66,7 @@ namespace Editor
 			ResumeLayout(false);
 		}
 
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool _Disposing)
+		protected override void Dispose(bool _Disposing)
 		{
 			if (_Disposing)
 			{
