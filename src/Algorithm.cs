@@ -70,27 +70,26 @@ namespace Editor
 
 		private void setN(bool correction)
 		{
-			int num = 0;
-			int num2;
-			int num3;
+			int mid = 0;
+			int target;
+			int high;
 			if (correction)
 			{
-				num3 = N;
-				num2 = 1;
+				high = N;
+				target = 1;
 			}
 			else
 			{
-				num2 = bitmap.Width * bitmap.Height - 1;
-				num3 = num2;
+				target = bitmap.Width * bitmap.Height - 1;
+				high = target;
 			}
-			if (0 < num3)
+			if (0 < high)
 			{
-				double num6 = num2;
-				int num7 = 0;
+				int low = 0;
 				do
 				{
-					double num8 = 0.0;
-					num = (num3 + num7) / 2;
+					double sum = 0.0;
+					mid = (high + low) / 2;
 					if (correction)
 					{
 						for (int i = 0; i < bitmap.Width; i++)
@@ -99,40 +98,39 @@ namespace Editor
 							{
 								if (Sij[i, j] > 0)
 								{
-									double num9 = 1.0 - (double)getIntensity(i, j) / (K - 1);
-									double num10 = Math.Pow(num9, 1.0 / (double)num);
-									num8 += (1.0 - num10) / (double)Sij[i, j];
+									double darkness = 1.0 - (double)getIntensity(i, j) / (K - 1);
+									sum += (1.0 - Math.Pow(darkness, 1.0 / mid)) / Sij[i, j];
 								}
 							}
 						}
-						if (num8 < num6)
+						if (sum < target)
 						{
-							num3 = num - 1;
+							high = mid - 1;
 						}
 						else
 						{
-							num7 = num + 1;
+							low = mid + 1;
 						}
 					}
 					else
 					{
 						for (int i = 0; i < K; i++)
 						{
-							num8 += Math.Pow(1.0 - (double)i / (K - 1), 1.0 / (double)num) * (double)histogram[i];
+							sum += Math.Pow(1.0 - (double)i / (K - 1), 1.0 / mid) * histogram[i];
 						}
-						if (num8 < num6)
+						if (sum < target)
 						{
-							num7 = num + 1;
+							low = mid + 1;
 						}
 						else
 						{
-							num3 = num - 1;
+							high = mid - 1;
 						}
 					}
 				}
-				while (num7 < num3);
+				while (low < high);
 			}
-			N = num;
+			N = mid;
 		}
 
 		private void setQij()
@@ -145,8 +143,8 @@ namespace Editor
 			}
 			do
 			{
-				double num = 1.0 - (double)i / (K - 1);
-				Qij[i] = 1.0 - Math.Pow(num, 1.0 / (double)N);
+				double darkness = 1.0 - (double)i / (K - 1);
+				Qij[i] = 1.0 - Math.Pow(darkness, 1.0 / N);
 				i++;
 			}
 			while (i < K);
@@ -230,20 +228,20 @@ namespace Editor
 					Sij[j, i] = 0;
 					if (marginal[i] > 0.0)
 					{
-						double num = default(double);
+						double share;
 						if (correction)
 						{
-							num = CQij[j, i] / marginal[i];
+							share = CQij[j, i] / marginal[i];
 						}
 						else
 						{
-							num = Qij[getIntensity(j, i)] / marginal[i];
+							share = Qij[getIntensity(j, i)] / marginal[i];
 						}
-						if (num > max_Cxy[i])
+						if (share > max_Cxy[i])
 						{
-							max_Cxy[i] = num;
+							max_Cxy[i] = share;
 						}
-						Cxy[j, i] = Cxy[j - 1, i] + num;
+						Cxy[j, i] = Cxy[j - 1, i] + share;
 					}
 					else
 					{
@@ -253,92 +251,81 @@ namespace Editor
 			}
 		}
 
-		private int searchRedistribution(double intensity, int y)
+		private int searchRedistribution(double probability, int y)
 		{
-			int num = 0;
-			int num2 = bitmap.Width - 1;
-			int num3 = -1;
-			if (0 <= num2)
+			int low = 0;
+			int high = bitmap.Width - 1;
+			int mid = -1;
+			if (0 <= high)
 			{
 				do
 				{
-					num3 = (num2 + num) / 2;
-					if (Cxy[num3, y] < intensity)
+					mid = (high + low) / 2;
+					if (Cxy[mid, y] < probability)
 					{
-						num = num3 + 1;
+						low = mid + 1;
 						continue;
 					}
-					if (!(Cxy[num3, y] > intensity))
+					if (!(Cxy[mid, y] > probability))
 					{
 						break;
 					}
-					num2 = num3 - 1;
+					high = mid - 1;
 				}
-				while (num <= num2);
+				while (low <= high);
 			}
-			return num3;
+			return mid;
 		}
 
-		private int searchRedistribution(double intensity)
+		private int searchRedistribution(double probability)
 		{
-			int num = 0;
-			int num2 = bitmap.Height - 1;
-			int result = -1;
-			if (0 <= num2)
+			int low = 0;
+			int high = bitmap.Height - 1;
+			int mid = -1;
+			if (0 <= high)
 			{
-				double[] array = My;
 				do
 				{
-					result = (num2 + num) / 2;
-					if (array[result] < intensity)
+					mid = (high + low) / 2;
+					if (My[mid] < probability)
 					{
-						num = result + 1;
+						low = mid + 1;
 						continue;
 					}
-					if (!(array[result] > intensity))
+					if (!(My[mid] > probability))
 					{
 						break;
 					}
-					num2 = result - 1;
+					high = mid - 1;
 				}
-				while (num <= num2);
+				while (low <= high);
 			}
-			return result;
+			return mid;
 		}
 
 		private bool rejection_method(int x0, int y)
 		{
-			double num = rand.NextDouble() * max_Cxy[y];
-			double num2;
+			double threshold = rand.NextDouble() * max_Cxy[y];
+			double share;
 			if (x0 == 0)
 			{
-				num2 = Cxy[0, y];
+				share = Cxy[0, y];
 			}
 			else
 			{
-				num2 = Cxy[x0, y] - Cxy[x0 - 1, y];
+				share = Cxy[x0, y] - Cxy[x0 - 1, y];
 			}
-			if (num2 > num)
-			{
-				return true;
-			}
-			return false;
+			return share > threshold;
 		}
 
 		private bool rejection_method(int y0)
 		{
-			double num = rand.NextDouble() * marginal_max;
-			if (marginal[y0] > num)
-			{
-				return true;
-			}
-			return false;
+			return marginal[y0] > rand.NextDouble() * marginal_max;
 		}
 
 		private void setPoint(int x, int y)
 		{
-			int value = Sij[x, y] + 1;
-			Sij[x, y] = value;
+			Sij[x, y]++;
 		}
 
 		private void draw(int x, int y)
@@ -348,34 +335,25 @@ namespace Editor
 				int length = primitive.GetLength(0);
 				for (int i = 0; i < length; i++)
 				{
-					double num2 = (double)primitive[i, 0] * Math.Cos(Math.PI * 3.0 / 4.0);
-					int dy = (int)Math.Round(num2 - (double)primitive[i, 1] * Math.Sin(Math.PI * 3.0 / 4.0));
-					double num3 = (double)primitive[i, 0] * Math.Sin(Math.PI * 3.0 / 4.0);
-					int dx = (int)Math.Round(num3 + (double)primitive[i, 1] * Math.Cos(Math.PI * 3.0 / 4.0));
-					int num4 = x + dy;
-					if (num4 > 0)
+					int dx = (int)Math.Round(primitive[i, 0] * Math.Cos(Math.PI * 3.0 / 4.0) - primitive[i, 1] * Math.Sin(Math.PI * 3.0 / 4.0));
+					int dy = (int)Math.Round(primitive[i, 0] * Math.Sin(Math.PI * 3.0 / 4.0) + primitive[i, 1] * Math.Cos(Math.PI * 3.0 / 4.0));
+					if (x + dx > 0 && y + dy > 0 && x + dx < bitmap.Width && y + dy < bitmap.Height)
 					{
-						int num5 = y + dx;
-						if (num5 > 0 && num4 < bitmap.Width && num5 < bitmap.Height)
-						{
-							setPoint(num4, num5);
-						}
+						setPoint(x + dx, y + dy);
 					}
 				}
 			}
 			else if (options.style == CROSS_HATCHING)
 			{
-				double num6 = getOrientation(x, y);
+				double angle = getOrientation(x, y);
 				int length = primitive.GetLength(0);
 				for (int i = 0; i < length; i++)
 				{
-					double num2 = (double)primitive[i, 0] * Math.Cos(num6);
-					int dy = (int)Math.Round(num2 - (double)primitive[i, 1] * Math.Sin(num6));
-					double num3 = (double)primitive[i, 0] * Math.Sin(num6);
-					int dx = (int)Math.Round(num3 + (double)primitive[i, 1] * Math.Cos(num6));
-					if (x + dy > 0 && y + dx > 0 && x + dy < bitmap.Width && y + dx < bitmap.Height)
+					int dx = (int)Math.Round(primitive[i, 0] * Math.Cos(angle) - primitive[i, 1] * Math.Sin(angle));
+					int dy = (int)Math.Round(primitive[i, 0] * Math.Sin(angle) + primitive[i, 1] * Math.Cos(angle));
+					if (x + dx > 0 && y + dy > 0 && x + dx < bitmap.Width && y + dy < bitmap.Height)
 					{
-						setPoint(x + dy, y + dx);
+						setPoint(x + dx, y + dy);
 					}
 				}
 			}
@@ -394,8 +372,8 @@ namespace Editor
 
 		private double getOrientation(int x0, int y0)
 		{
-			int num = 0;
-			int num2 = 0;
+			int gradientY = 0;
+			int gradientX = 0;
 			int width = bitmap.Width;
 			int height = bitmap.Height;
 			for (int i = x0 - 1; i <= x0 + 1; i++)
@@ -405,11 +383,11 @@ namespace Editor
 					int intensity = getIntensity(i, y0 - 1);
 					if (i == x0)
 					{
-						num += intensity * 2;
+						gradientY += intensity * 2;
 					}
 					else
 					{
-						num += intensity;
+						gradientY += intensity;
 					}
 				}
 			}
@@ -420,11 +398,11 @@ namespace Editor
 					int intensity2 = getIntensity(j, y0 + 1);
 					if (j == x0)
 					{
-						num += intensity2 * -2;
+						gradientY += intensity2 * -2;
 					}
 					else
 					{
-						num -= intensity2;
+						gradientY -= intensity2;
 					}
 				}
 			}
@@ -435,11 +413,11 @@ namespace Editor
 					int intensity3 = getIntensity(x0 - 1, k);
 					if (k == y0)
 					{
-						num2 += intensity3 * 2;
+						gradientX += intensity3 * 2;
 					}
 					else
 					{
-						num2 += intensity3;
+						gradientX += intensity3;
 					}
 				}
 			}
@@ -450,22 +428,22 @@ namespace Editor
 					int intensity4 = getIntensity(x0 + 1, l);
 					if (l == y0)
 					{
-						num2 += intensity4 * -2;
+						gradientX += intensity4 * -2;
 					}
 					else
 					{
-						num2 -= intensity4;
+						gradientX -= intensity4;
 					}
 				}
 			}
 			double result;
-			if (num2 == 0)
+			if (gradientX == 0)
 			{
 				result = 0.0;
 			}
 			else
 			{
-				result = Math.PI / 2.0 - Math.Atan((double)num / (double)num2);
+				result = Math.PI / 2.0 - Math.Atan((double)gradientY / gradientX);
 				if (result < 0.0)
 				{
 					result += 2.0 * Math.PI;
@@ -476,19 +454,19 @@ namespace Editor
 
 		private Bitmap draw_into_array()
 		{
-			Bitmap bitmap = new Bitmap(this.bitmap.Width, this.bitmap.Height);
+			Bitmap result = new Bitmap(this.bitmap.Width, this.bitmap.Height);
 			for (int i = 0; i < this.bitmap.Height; i++)
 			{
 				for (int j = 0; j < this.bitmap.Width; j++)
 				{
-					int num = searchRedistribution((double)i / (double)(this.bitmap.Height - 1) * My[this.bitmap.Height - 1]);
-					double num2 = rand.NextDouble() * marginal_max;
-					if (marginal[num] > num2)
+					int y = searchRedistribution((double)i / (this.bitmap.Height - 1) * My[this.bitmap.Height - 1]);
+					double threshold = rand.NextDouble() * marginal_max;
+					if (marginal[y] > threshold)
 					{
-						int num3 = searchRedistribution((double)j / (double)(this.bitmap.Width - 1), num);
-						if (rejection_method(num3, num))
+						int x = searchRedistribution((double)j / (this.bitmap.Width - 1), y);
+						if (rejection_method(x, y))
 						{
-							draw(num3, num);
+							draw(x, y);
 						}
 					}
 				}
@@ -505,14 +483,14 @@ namespace Editor
 					{
 						for (int j = 0; j < this.bitmap.Width; j++)
 						{
-							int num = searchRedistribution((double)i / (double)(this.bitmap.Height - 1) * My[this.bitmap.Height - 1]);
-							double num2 = rand.NextDouble() * marginal_max;
-							if (marginal[num] > num2)
+							int y = searchRedistribution((double)i / (this.bitmap.Height - 1) * My[this.bitmap.Height - 1]);
+							double threshold = rand.NextDouble() * marginal_max;
+							if (marginal[y] > threshold)
 							{
-								int num3 = searchRedistribution((double)j / (double)(this.bitmap.Width - 1), num);
-								if (rejection_method(num3, num))
+								int x = searchRedistribution((double)j / (this.bitmap.Width - 1), y);
+								if (rejection_method(x, y))
 								{
-									draw(num3, num);
+									draw(x, y);
 								}
 							}
 						}
@@ -525,17 +503,15 @@ namespace Editor
 				{
 					if (Sij[j, i] == 0)
 					{
-						Color color = Color.Black;
-						bitmap.SetPixel(j, i, color);
+						result.SetPixel(j, i, Color.Black);
 					}
 					else
 					{
-						Color color2 = Color.White;
-						bitmap.SetPixel(j, i, color2);
+						result.SetPixel(j, i, Color.White);
 					}
 				}
 			}
-			return bitmap;
+			return result;
 		}
 
 		private void setCorrectionQ()
@@ -546,11 +522,10 @@ namespace Editor
 				for (int j = 0; j < bitmap.Width; j++)
 				{
 					int intensity = getIntensity(j, i);
-					double num = 1.0 - (double)intensity / (double)(K - 1);
+					double darkness = 1.0 - (double)intensity / (K - 1);
 					if (Sij[j, i] > 0)
 					{
-						double num2 = 1.0 - Math.Pow(num, 1.0 / (double)N);
-						CQij[j, i] = num2 / (double)Sij[j, i];
+						CQij[j, i] = (1.0 - Math.Pow(darkness, 1.0 / N)) / Sij[j, i];
 					}
 					else
 					{
@@ -573,23 +548,19 @@ namespace Editor
 		public void prepareLine()
 		{
 			primitive = new int[options.length * options.width, 2];
-			int num = 0;
-			int num2 = options.width;
-			int num3 = num2 / 2;
-			int num4 = options.length;
-			int num5 = num4 / 2;
-			int j = -num5;
+			int index = 0;
+			int dy = -(options.length / 2);
 			for (int i = 0; i < options.length; i++)
 			{
-				int num7 = -num3;
+				int dx = -(options.width / 2);
 				for (int l = 0; l < options.width; l++)
 				{
-					primitive[num, 0] = num7;
-					primitive[num, 1] = j;
-					num++;
-					num7++;
+					primitive[index, 0] = dx;
+					primitive[index, 1] = dy;
+					index++;
+					dx++;
 				}
-				j++;
+				dy++;
 			}
 		}
 
@@ -641,11 +612,9 @@ namespace Editor
 			if (x == y)
 			{
 				circle[x + cx, y + cy] = true;
-				int num = cx - x;
-				circle[num, y + cy] = true;
-				int num2 = cy - y;
-				circle[x + cx, num2] = true;
-				circle[num, num2] = true;
+				circle[cx - x, y + cy] = true;
+				circle[x + cx, cy - y] = true;
+				circle[cx - x, cy - y] = true;
 				return;
 			}
 			if (x >= y)
@@ -653,30 +622,24 @@ namespace Editor
 				return;
 			}
 			circle[x + cx, y + cy] = true;
-			int num3 = cx - x;
-			circle[num3, y + cy] = true;
-			int num4 = cy - y;
-			circle[x + cx, num4] = true;
-			circle[num3, num4] = true;
+			circle[cx - x, y + cy] = true;
+			circle[x + cx, cy - y] = true;
+			circle[cx - x, cy - y] = true;
 			circle[y + cx, x + cy] = true;
-			int num5 = cx - y;
-			circle[num5, x + cy] = true;
-			int num6 = cy - x;
-			circle[y + cx, num6] = true;
-			circle[num5, num6] = true;
+			circle[cx - y, x + cy] = true;
+			circle[y + cx, cy - x] = true;
+			circle[cx - y, cy - x] = true;
 		}
 
 		public void SeedFill4(int x, int y, bool[,] circle)
 		{
 			if (!circle[x, y])
 			{
-				int num = x + 1;
-				int num2 = x - 1;
 				do
 				{
 					circle[x, y] = true;
-					SeedFill4(num, y, circle);
-					SeedFill4(num2, y, circle);
+					SeedFill4(x + 1, y, circle);
+					SeedFill4(x - 1, y, circle);
 					SeedFill4(x, y + 1, circle);
 					y--;
 				}
