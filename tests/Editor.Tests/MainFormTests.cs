@@ -33,7 +33,7 @@ public class MainFormTests
 	[Fact]
 	public void Wait_dialog_shows_while_rendering_and_goes_after()
 	{
-		Bitmap picture = AlgorithmTests.Picture(800, 600, (x, y) => (x + y) % 256);
+		Bitmap picture = AlgorithmTests.Picture(1200, 900, (x, y) => (x + y) % 256);
 		bool shown = false;
 		bool rendering = true;
 		Thread watcher = new Thread(() =>
